@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MiniTransform {
+    public Vector3 position;
+    public Quaternion Direction;
+}

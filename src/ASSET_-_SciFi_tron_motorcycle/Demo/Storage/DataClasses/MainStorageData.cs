@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class MainStorageData
+{
+    public uint Version;
+    public List<TrackRecord> TrackRecords;
+}

@@ -1,0 +1,6 @@
+public enum NOTIFICATIONCONTROLLERTYPE
+{
+    Throttle,
+    Break,
+    AutoSteering
+}

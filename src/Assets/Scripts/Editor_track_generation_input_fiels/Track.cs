@@ -1,0 +1,8 @@
+using System.Xml.Serialization;
+
+public enum TrackDifficulty
+{
+    Easy,
+    Medium,
+    Hard
+}
