@@ -64,10 +64,10 @@ public class TrackEditorVisualizer : MonoBehaviour {
         {
             switch (trackPart.PartStyle)
             {
-                case (uint)TrackPartTypes.Hill:
+                case (int)TrackPartTypes.Hill:
                     hillParts.Add(new HillPart(trackPart.F3, trackPart.F2, trackPart.F1, trackPart.F4, trackPart.Steps));
                     break;
-                case (uint)TrackPartTypes.CheckPointArea:
+                case (int)TrackPartTypes.CheckPointArea:
                     {
                         if (hillParts.Count > 0)
                         {
@@ -89,7 +89,7 @@ public class TrackEditorVisualizer : MonoBehaviour {
                     }
 
                     break;
-                case (uint)TrackPartTypes.JumpArea:
+                case (int)TrackPartTypes.JumpArea:
                     {
                         if (hillParts.Count > 0)
                         {
@@ -110,7 +110,7 @@ public class TrackEditorVisualizer : MonoBehaviour {
                         _rotation = endPointTransform.rotation;
                     }
                     break;
-                case (uint)TrackPartTypes.Finish:
+                case (int)TrackPartTypes.Finish:
                     {
                         if (hillParts.Count > 0)
                         {

@@ -10,7 +10,7 @@ public class XMLDataStorage
     public TrackData RoadData { get; private set; }
     public string Name { get; private set; }
 
-    public string PathForTracks = "C:/firma/VCS/default/NutsAndBoltsRacing2/Assets/Resources";
+    public string PathForTracks = Application.dataPath + "/Resources";
 
     string PathFromName(string name)
     {

@@ -57,7 +57,7 @@ public class TrackSelectionPanelController : MonoBehaviour
         ClearPanelButtons();
         foreach (TrackListXMLTrack trackData in trackListXMLRootData.TrackList)
         {
-            if (trackData.TrackDifficultyLevel == TrackDifficulty.Undefined)
+            if (trackData.TrackDifficultyLevel == TrackDifficulty.Easy)
             {
                 GameObject trackSelectionButton = Instantiate(TrackSelectionPrefab);
                 TrackSelectionController trackSelectionController = trackSelectionButton.GetComponent<TrackSelectionController>();

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class TrackXMLDataStorage
 {
-    public string PathForSaving = "C:/firma/VCS/default/NutsAndBoltsRacing2/Assets/Resources";
+    public string PathForSaving = Application.dataPath + "/Resources";
 
     public TrackListXMLRoot TrackListXMLRootData { get; private set; }
 

@@ -1,0 +1,6 @@
+public static class RacingScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class TrackEditorScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AudioController : MonoBehaviour
+{
+    public AudioSource UIClickAudioSource;
+
+    public void PlayUIClick()
+    {
+        UIClickAudioSource.Play();
+    }
+}

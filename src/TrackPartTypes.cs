@@ -1,0 +1,7 @@
+public enum TrackPartTypes
+{
+    Hill = 0,
+    CheckPointArea = 1,
+    JumpArea = 2,
+    Finish = 3
+}
