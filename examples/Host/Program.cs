@@ -113,16 +113,20 @@ public static class Program
         return found;
     }
 
+    static string Hex(float channel) => Mathf.RoundToInt(channel * 255).ToString("X2");
+
     static void Screen()
     {
         Console.WriteLine("== " + Engine.SceneName);
+        Console.WriteLine("quality " + QualitySettings.names[QualitySettings.GetQualityLevel()]);
         var meshes = new List<(GameObject go, Mesh mesh)>();
         foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy).ToArray())
         {
             if (go.GetComponent<MeshFilter>()?.mesh is Mesh mesh && mesh.vertices.Length > 0) meshes.Add((go, mesh));
             if (go.GetComponent<SceneCamera>() is SceneCamera cam && cam.enabled) Console.WriteLine("camera " + go.name);
             if (go.GetComponent<Text>() is Text t && t.enabled) Console.WriteLine("text " + go.name + ": " + t.text.Replace("\n", " / "));
-            if (go.GetComponent<Image>() is Image i && i.enabled && i.sprite != null) Console.WriteLine("image " + go.name + ": " + i.sprite.name);
+            if (go.GetComponent<Image>() is Image i && i.enabled && (i.sprite != null || i.color != Color.white))
+                Console.WriteLine("image " + go.name + ": " + (i.sprite != null ? i.sprite.name : "#" + Hex(i.color.r) + Hex(i.color.g) + Hex(i.color.b)));
             if (go.GetComponent<Button>() is Button b && b.enabled) Console.WriteLine("button " + go.name + (b.interactable ? "" : " disabled"));
             if (go.GetComponent<Toggle>() is Toggle tg) Console.WriteLine("toggle " + go.name + ": " + (tg.isOn ? "on" : "off"));
             if (go.GetComponent<Slider>() is Slider s) Console.WriteLine("slider " + go.name + ": " + s.value.ToString("0.##"));
