@@ -102,6 +102,7 @@ public static class Program
                 return;
         }
         Engine.Frame(Step);
+        if (Time.timeSinceLevelLoad == 0) Engine.Frame(Step);
     }
 
     static T Find<T>(string name, int nth) where T : Component
@@ -134,7 +135,11 @@ public static class Program
             if (go.GetComponent<AudioSource>() is AudioSource a && a.isPlaying)
                 Console.WriteLine("sound " + go.name + ": " + a.clip?.name + " volume " + a.volume.ToString("0.00"));
             if (go.CompareTag("Car"))
-                Console.WriteLine("car position " + go.transform.position + " speed " + (go.GetComponent<Rigidbody>()?.velocity.magnitude ?? 0).ToString("0.0"));
+            {
+                Console.WriteLine("car position " + go.transform.position + " speed " + (go.GetComponent<Rigidbody>()?.velocity.magnitude ?? 0).ToString("0.0")
+                    + " texture " + go.GetComponent<Renderer>()?.material?.mainTexture?.name);
+                Console.WriteLine("skybox " + RenderSettings.skybox?.name);
+            }
         }
         if (meshes.Count > 0)
         {

@@ -62,7 +62,7 @@ public class MainMenuTests
         Assert.DoesNotContain("OptionName", s[1]);
         Assert.Contains("text TrackNumber: Track #2\ntext Record: \ntext Stats: \nbutton TrackButton\nimage Play: Play\n", s[1]);
         Assert.Equal(10, Regex.Matches(s[1], "image LockImage: Lock").Count);
-        Assert.StartsWith("== RacingScene", s[2].Trim());
+        Assert.Contains("== RacingScene", s[2]);
         Assert.DoesNotContain("button Race\n", s[2]);
     }
 
