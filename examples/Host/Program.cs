@@ -52,7 +52,9 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             line = line.Trim();
-            if (line.Length > 0 && !line.StartsWith("#")) Run(line);
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            try { Run(line); }
+            catch (Exception e) { Console.WriteLine("Error: " + (e.InnerException ?? e).Message); }
         }
         return 0;
     }
