@@ -194,9 +194,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
             Time.timeSinceLevelLoad += deltaTime;
-            Time.frameCount++;
             foreach (MonoBehaviour mb in Running())
                 if (!mb.started) { mb.started = true; Send(mb, "Start"); }
             Physics.Step();
@@ -226,8 +224,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, time, timeSinceLevelLoad;
-        public static int frameCount;
+        public static float deltaTime, timeSinceLevelLoad;
     }
 
     public enum KeyCode { A = 97, D = 100, E = 101, Q = 113, S = 115, W = 119, LeftShift = 304, LeftAlt = 308 }
@@ -270,7 +267,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
     }
 
     public static class Resources
@@ -313,10 +309,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool isPlaying { get; private set; }
-        public float playDelay;
-        public void Play() { isPlaying = true; playDelay = 0; }
-        public void PlayDelayed(float delay) { isPlaying = true; playDelay = delay; }
-        public void PlayOneShot(AudioClip oneShot) => isPlaying = true;
+        public void Play() => isPlaying = true;
+        public void PlayDelayed(float delay) => isPlaying = true;
         public void Stop() => isPlaying = false;
     }
 }

@@ -108,8 +108,6 @@ namespace UnityEngine
                 if (value && this is MonoBehaviour mb && gameObject.activeInHierarchy) Engine.Enabled(mb);
             }
         }
-
-        public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -126,8 +124,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Transform parent { get => _parent; set => SetParent(value); }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Transform Find(string n)
@@ -140,9 +136,7 @@ namespace UnityEngine
         public Transform FindChild(string n) => Find(n);
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => scale; set => scale = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? scale : Vector3.Scale(_parent.lossyScale, scale);
 
         public Vector3 position
@@ -157,10 +151,8 @@ namespace UnityEngine
             set => localRot = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -174,9 +166,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(localRot) * (inParent - localPos);
             return new Vector3(v.x / scale.x, v.y / scale.y, v.z / scale.z);
         }
-
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position);
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 

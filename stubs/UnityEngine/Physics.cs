@@ -110,7 +110,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
         public float distance;
         public Collider collider;
     }
@@ -167,8 +166,7 @@ namespace UnityEngine
                     float y = l0 * p0.y + l1 * p1.y + l2 * p2.y;
                     float distance = origin.y - y;
                     if (distance < 0 || distance > maxDistance || (found && distance >= hit.distance)) continue;
-                    Vector3 n = Vector3.Cross(p1 - p0, p2 - p0).normalized;
-                    hit = new RaycastHit { point = new Vector3(origin.x, y, origin.z), normal = n.y < 0 ? -n : n, distance = distance, collider = mc };
+                    hit = new RaycastHit { point = new Vector3(origin.x, y, origin.z), distance = distance, collider = mc };
                     found = true;
                 }
             }
