@@ -57,6 +57,19 @@ public class RaceTests
     }
 
     [Fact]
+    public void RacingSceneStartedOnItsOwnBuildsTheTestTrackAndReachesTheFinish()
+    {
+        string output = HostRun.Run(HostRun.NewDir(), "slide Throttle 1\nup Steering\nwait 35\nscreen\n", "RacingScene");
+        Assert.Contains("Loading track test", output);
+        Assert.Contains("Car at checkpoint", output);
+        Assert.Contains("Car at finish line", output);
+        string[] s = Screens(output);
+        Assert.True(s.Length == 1, output);
+        Assert.Contains("meshes 10 objects", s[0]);
+        Assert.True(float.Parse(Regex.Match(s[0], @"text EndTime: Time : ([\d.]+)").Groups[1].Value) < 30, s[0]);
+    }
+
+    [Fact]
     public void ControlsFollowTheSettingsAndTheInRaceMenuSwitchesCamerasAndCancels()
     {
         string[] s = Screens(HostRun.Run(HostRun.NewDir(), Track1 +
