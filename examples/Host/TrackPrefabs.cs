@@ -67,11 +67,7 @@ public static class TrackPrefabs
 
     public static void Make()
     {
-        GameObject part = Build.Obj("TrackPart");
-        part.AddComponent<MeshFilter>();
-        part.AddComponent<MeshRenderer>();
-        part.AddComponent<MeshCollider>();
-        part.AddComponent<GenerateHillPart>();
+        GameObject part = MeshPart<GenerateHillPart>("TrackPart", null).gameObject;
         MeshPart<CreateRoadSideLine>("RoadSideLine", part.transform);
         MeshPart<CreateRoadWalls>("RoadWalls", part.transform);
         MeshPart<CreateTrackBelow>("TrackBelow", part.transform);
@@ -83,8 +79,7 @@ public static class TrackPrefabs
         CheckpointArea = Platform("CheckpointArea");
         Jump = Platform("Jump");
         FinishArea = Solid("FinishArea", null, Box(10, 1, 20));
-        Build.Obj("FinishLine", FinishArea.transform).AddComponent<CollisionOnce>();
-        Trigger(FinishArea.transform.Find("FinishLine").gameObject, new Vector3(0, 1, 5), new Vector3(10, 6, 1));
+        Trigger(Build.Add<CollisionOnce>("FinishLine", FinishArea.transform).gameObject, new Vector3(0, 1, 5), new Vector3(10, 6, 1));
         Build.Prefab(FinishArea);
 
         Item("ArrowsXYZ_LP", false);
