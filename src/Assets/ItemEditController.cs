@@ -218,32 +218,32 @@ public class ItemEditController : MonoBehaviour
 
 		public void Offset_X_Updated(string newValue)
 		{
-			_itemData.OffSet_X = float.Parse(newValue);
+			if (float.TryParse(newValue, out float value)) _itemData.OffSet_X = value;
 		}
 
 		public void Offset_Y_Updated(string newValue)
 		{
-			_itemData.OffSet_Y = float.Parse(newValue);
+			if (float.TryParse(newValue, out float value)) _itemData.OffSet_Y = value;
 		}
 
 		public void Offset_Z_Updated(string newValue)
 		{
-			_itemData.OffSet_Z = float.Parse(newValue);
+			if (float.TryParse(newValue, out float value)) _itemData.OffSet_Z = value;
 		}
 
 		public void Rotate_X_Updated(string newValue)
 		{
-			_itemData.Rotation_X = float.Parse(newValue);
+			if (float.TryParse(newValue, out float value)) _itemData.Rotation_X = value;
 		}
 
 		public void Rotate_Y_Updated(string newValue)
 		{
-			_itemData.Rotation_Y = float.Parse(newValue);
+			if (float.TryParse(newValue, out float value)) _itemData.Rotation_Y = value;
 		}
 
 		public void Rotate_Z_Updated(string newValue)
 		{
-			_itemData.Rotation_Z = float.Parse(newValue);
+			if (float.TryParse(newValue, out float value)) _itemData.Rotation_Z = value;
 		}
 
     #endregion

@@ -115,7 +115,7 @@ public class TrackPartEditController : MonoBehaviour
 	#region ValueChangeCallBacks
 	public void PartIDUpdated(string partID)
 	{
-		_trackPartData.PartID = int.Parse(partID);
+		if (int.TryParse(partID, out int value)) _trackPartData.PartID = value;
 	}
 
 	public void PartStyleUpdated(float partStyle)
@@ -126,7 +126,7 @@ public class TrackPartEditController : MonoBehaviour
 
     public void PartStyleUpdated(string partStyle)
     {
-        _trackPartData.PartStyle = int.Parse(partStyle);
+        if (int.TryParse(partStyle, out int value)) _trackPartData.PartStyle = value;
         Initialize(_trackPartData);
     }
 

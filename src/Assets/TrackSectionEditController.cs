@@ -36,17 +36,17 @@ public class TrackSectionEditController : MonoBehaviour
 
     public void OffsetXUpdated(string offSetX)
     {
-        _trackSectionData.OffSet_X = float.Parse(offSetX);
+        if (float.TryParse(offSetX, out float value)) _trackSectionData.OffSet_X = value;
     }
 
     public void OffsetYUpdated(string offSetY)
     {
-        _trackSectionData.OffSet_Y = float.Parse(offSetY);
+        if (float.TryParse(offSetY, out float value)) _trackSectionData.OffSet_Y = value;
     }
 
     public void OffsetZUpdated(string offSetZ)
     {
-        _trackSectionData.OffSet_Z = float.Parse(offSetZ);
+        if (float.TryParse(offSetZ, out float value)) _trackSectionData.OffSet_Z = value;
     }
 
     #endregion

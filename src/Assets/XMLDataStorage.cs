@@ -208,7 +208,8 @@ public class XMLDataStorage
 
 		foreach (FileInfo f in info)
 		{
-			trackNames.Add(f.Name.Substring(0, f.Name.Length - f.Extension.Length));
+			if (!f.Name.StartsWith("SPF_"))
+				trackNames.Add(f.Name.Substring(0, f.Name.Length - f.Extension.Length));
 		}
 
 		return trackNames;

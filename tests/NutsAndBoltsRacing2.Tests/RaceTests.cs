@@ -24,7 +24,7 @@ public class RaceTests
     {
         string[] s = Screens(HostRun.Run(HostRun.NewDir(), Track1 +
             "slide Throttle 1\nup Steering\nwait 1.5\nscreen\nwait 1\nscreen\nwait 1\nscreen\nwait 1\nscreen\n" +
-            "wait 40\nscreen\nwait 3\nscreen\nclick PlayAgain\nslide Throttle 1\nup Steering\nscreen\nwait 48\nscreen\n" +
+            "wait 39\nscreen\nwait 3\nscreen\nclick PlayAgain\nslide Throttle 1\nup Steering\nscreen\nwait 48\nscreen\n" +
             "click MainMenu\nwait 0.1\nclick Race\nscreen\n"));
         Assert.Equal(9, s.Length);
         Assert.Contains("meshes 20 objects", s[0]);
@@ -67,6 +67,7 @@ public class RaceTests
         Assert.True(s.Length == 1, output);
         Assert.Contains("meshes 10 objects", s[0]);
         Assert.True(float.Parse(Regex.Match(s[0], @"text EndTime: Time : ([\d.]+)").Groups[1].Value) < 30, s[0]);
+        Assert.True(CarAt(s[0], out _).y < -100, s[0]); // the race stays ended: off the track's end the car is not put back
     }
 
     [Fact]

@@ -110,7 +110,7 @@ public class TrackEditorTests
         string assets = HostRun.CopyAssets();
         string[] s = Screens(EditFirstSection + "type SectionName bend\nclick Parts\nclick AddPartLast\nclick PartsBack\n" +
             "click SavePrefab\ntype DialogName\nclick DialogOk\nwait 3.1\nscreen\nclick SavePrefab\ntype DialogName curve\nclick DialogOk\n" +
-            "click Sections\nclick AddSectionPrefab\nscreen\nclick NameButton(Clone) 1\nclick ClosePrefabs\nwait 3.1\nscreen\n", assets);
+            "click Sections\nclick AddSectionPrefab\nscreen\nclick NameButton(Clone) 1\nclick ClosePrefabs\nwait 3.1\nscreen\nclick LoadTrack\nscreen\n", assets);
         Assert.Equal("Save Failed. No name given.", Message(s[0]));
         Assert.Contains("<SectionName>bend</SectionName>", File.ReadAllText(Path.Combine(assets, "Resources", "SPF_curve.xml")));
         Assert.Equal(new[] { "curve" }, Lines(s[1], "text Name: "));
@@ -118,6 +118,8 @@ public class TrackEditorTests
         Assert.Equal("Road section prefab saved.", Message(s[2]));
         Assert.Contains("8 objects, 48 vertices", Meshes(s[2]));
         Assert.DoesNotContain("button ClosePrefabs", s[2]);
+        Assert.Contains("ag1", Lines(s[3], "text Name: "));
+        Assert.DoesNotContain("SPF_curve", Lines(s[3], "text Name: "));
     }
 
     [Fact]

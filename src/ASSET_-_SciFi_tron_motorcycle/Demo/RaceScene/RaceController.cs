@@ -34,6 +34,7 @@ public class RaceController : MonoBehaviour {
     public Texture YellowCarTexture;
 
     public bool IsRaceActive;
+    private bool _isRaceEnded;
 
     // Use this for initialization
     void Start () {
@@ -120,6 +121,7 @@ public class RaceController : MonoBehaviour {
     public void EndRace()
     {
         IsRaceActive = false;
+        _isRaceEnded = true;
         SetRaceUIStatus(false);
         RaceTime = Time.timeSinceLevelLoad - _raceStartTime;
         RaceEndedUIController raceEndedUIController = RaceEndedUIObject.GetComponent<RaceEndedUIController>();
@@ -168,7 +170,7 @@ public class RaceController : MonoBehaviour {
         }
         else
         {
-            if (_raceStartTime < Time.timeSinceLevelLoad)
+            if (!_isRaceEnded && _raceStartTime < Time.timeSinceLevelLoad)
             {
                 IsRaceActive = true;
             }

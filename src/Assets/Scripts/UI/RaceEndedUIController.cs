@@ -174,7 +174,7 @@ public class RaceEndedUIController : MonoBehaviour
       float fadeTime = 2f;
       float t = (Time.timeSinceLevelLoad - _fade) / fadeTime;
       FadeBackgroundImage.color = Color.Lerp(FadeFromColor, FadeToColor, t);
-      if (t > fadeTime)
+      if (t > 1f)
       {
         _fadeFinished = true;
         StatisticsView.SetActive(true);

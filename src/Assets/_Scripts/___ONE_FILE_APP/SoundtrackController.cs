@@ -49,7 +49,7 @@ public class SoundtrackController : MonoBehaviour
 
     public void MuteWithoutSave(bool value)
     {
-        if (value == Mute)
+        if (value == (Mute || Mathf.Approximately(_targetVolume, 0f)))
             return;
 
         if (value == true)
