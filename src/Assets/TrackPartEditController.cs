@@ -76,12 +76,12 @@ public class TrackPartEditController : MonoBehaviour
 		sliderController.Initialize(topic, min, max, value, floatValueChangedCallBack, wholeNumbers);
 	}
 
-	void SpawnWholeSliderToLowerPanel(string topic, int min, int max, int value, SliderController.WholeValueChanged floatValueChangedCallBack)
+	void SpawnWholeSliderToLowerPanel(string topic, int min, int max, int value, SliderController.WholeValueChanged wholeValueChangedCallBack)
 	{
 		GameObject newSlider = GameObject.Instantiate(SliderWithTextPrefab);
 		newSlider.transform.SetParent(LowerPanelTransform);
 		SliderController sliderController = newSlider.GetComponent<SliderController>();
-		sliderController.Initialize(topic, min, max, value, floatValueChangedCallBack);
+		sliderController.Initialize(topic, min, max, value, wholeValueChangedCallBack);
 	}
 
 	void ClearLowerPanel()

@@ -592,9 +592,9 @@ public class GameState
 
     #region Gui
 
-    public string GetNameForConfigurationOption(CONFIGURATIONOPTIONS _configurationOption)
+    public string GetNameForConfigurationOption(CONFIGURATIONOPTIONS configurationOption)
     {
-        switch(_configurationOption)
+        switch(configurationOption)
         {
             case CONFIGURATIONOPTIONS.CarWeight: return "Car weight reduction";
             case CONFIGURATIONOPTIONS.DriverCorrectionAngle: return "Automatic steering correction angle";

@@ -5,7 +5,7 @@ public class RaceTriggers : MonoBehaviour {
     public RaceController RaceControllerObject;
     public CarControls CarControlsObject;
 
-    private TrackPartTrigger activeTrackPartTriggers;
+    private TrackPartTrigger activeTrackPartTrigger;
     public float CarVsRoadDirection;
     public int NumberOfDirectionCheckpoints;
 
@@ -18,11 +18,11 @@ public class RaceTriggers : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (activeTrackPartTriggers != null)
+		if (activeTrackPartTrigger != null)
         {
             // DEBUG
-            NumberOfDirectionCheckpoints = activeTrackPartTriggers.MiniTransforms.Count;
-            MiniTransform miniTransform = activeTrackPartTriggers.FindClosestCoordinate(RaceControllerObject.CarTransform.position + RaceControllerObject.CarTransform.forward * 4, AutoSteeringMaxSearchDistance);
+            NumberOfDirectionCheckpoints = activeTrackPartTrigger.MiniTransforms.Count;
+            MiniTransform miniTransform = activeTrackPartTrigger.FindClosestCoordinate(RaceControllerObject.CarTransform.position + RaceControllerObject.CarTransform.forward * 4, AutoSteeringMaxSearchDistance);
 
             if (miniTransform == null)
             {
@@ -53,7 +53,7 @@ public class RaceTriggers : MonoBehaviour {
 
     public void OnCarEnteredTrackPart(TrackPartTrigger trackPartTrigger)
     {
-        activeTrackPartTriggers = trackPartTrigger;
+        activeTrackPartTrigger = trackPartTrigger;
     }
 
     public void OnCarExitedTrackPart(TrackPartTrigger trackPartTrigger)

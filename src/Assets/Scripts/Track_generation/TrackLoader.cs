@@ -40,9 +40,9 @@ public class TrackLoader : MonoBehaviour
 
         TrackPartTrigger.Reset();
 
-        foreach (var trackPartData in trackData.TrackSections)
+        foreach (var trackSectionData in trackData.TrackSections)
         {
-            MakeSectionMeshes(trackPartData);
+            MakeSectionMeshes(trackSectionData);
         }
     }
 

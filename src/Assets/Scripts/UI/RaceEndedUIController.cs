@@ -26,7 +26,7 @@ public class RaceEndedUIController : MonoBehaviour
   public AudioClip AudioClipCheer;
   public AudioClip AudioClipBhoos;
 
-  private float _fade;
+  private float _fadeStartTime;
   private bool _startFade, _fadeFinished;
 
   private void Start()
@@ -38,7 +38,7 @@ public class RaceEndedUIController : MonoBehaviour
 
   private void StartFading()
   {
-    _fade = Time.timeSinceLevelLoad;
+    _fadeStartTime = Time.timeSinceLevelLoad;
     _startFade = true;
     _fadeFinished = false;
   }
@@ -172,7 +172,7 @@ public class RaceEndedUIController : MonoBehaviour
     if (_fadeFinished == false && _startFade == true)
     {
       float fadeTime = 2f;
-      float t = (Time.timeSinceLevelLoad - _fade) / fadeTime;
+      float t = (Time.timeSinceLevelLoad - _fadeStartTime) / fadeTime;
       FadeBackgroundImage.color = Color.Lerp(FadeFromColor, FadeToColor, t);
       if (t > 1f)
       {

@@ -3,12 +3,12 @@ using UnityEngine.UI;
 
 public class GoldCounterController : MonoBehaviour
 {
-    private Text _golcCounterText;
+    private Text _goldCounterText;
     private int _gold;
 
     void Start()
     {
-        _golcCounterText = GetComponent<Text>();
+        _goldCounterText = GetComponent<Text>();
         UpdateText();
     }
 
@@ -16,7 +16,7 @@ public class GoldCounterController : MonoBehaviour
     {
         if (MainController.GameStatus == null)
         {
-            _golcCounterText.text = "Initializing...";
+            _goldCounterText.text = "Initializing...";
             return;
         }
 
@@ -30,6 +30,6 @@ public class GoldCounterController : MonoBehaviour
 
     private void UpdateText()
     {
-        _golcCounterText.text = "Gold : " + _gold;
+        _goldCounterText.text = "Gold : " + _gold;
     }
 }

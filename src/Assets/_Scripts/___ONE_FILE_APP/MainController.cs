@@ -10,7 +10,7 @@ public class MainController : MonoBehaviour
     public static TrackListXMLTrack SelectedTrackInfo;
     public static MainMenuController.MainMenuState MainMenuState;
 
-    public static ComponenCache ComponenCacheObject;
+    public static ComponentCache ComponentCacheObject;
 
     public static int ControllerLocation;
     public static int ControllerThrottleType;
@@ -33,7 +33,7 @@ public class MainController : MonoBehaviour
     {
         if (!DataLoaded)
         {
-            ComponenCacheObject = new ComponenCache();
+            ComponentCacheObject = new ComponentCache();
             LoadData();
             DataLoaded = true;
 

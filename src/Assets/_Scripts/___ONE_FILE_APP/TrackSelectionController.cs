@@ -60,9 +60,9 @@ public class TrackSelectionController : MonoBehaviour
             });
         }
 
-        TrackImage.sprite = MainController.ComponenCacheObject.GetSprite(track.TrackImageFilename);
+        TrackImage.sprite = MainController.ComponentCacheObject.GetSprite(track.TrackImageFilename);
 
         string frameName = track.TrackDifficultyLevel.ToString();
-        FrameImage.sprite = MainController.ComponenCacheObject.GetSprite(frameName);
+        FrameImage.sprite = MainController.ComponentCacheObject.GetSprite(frameName);
     }
 }

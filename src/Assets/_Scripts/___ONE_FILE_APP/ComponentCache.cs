@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class ComponenCache
+public class ComponentCache
 {
     private readonly Dictionary<string, Sprite> _sprites = new Dictionary<string, Sprite>();
 
