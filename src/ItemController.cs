@@ -7,13 +7,13 @@ public class ItemController : MonoBehaviour
 
     public delegate void RemoveItem(ItemData itemData);
 
-    private ItemController.EditItem _onEditItem;
-    private ItemController.RemoveItem _onRemoveItem;
+    private EditItem _onEditItem;
+    private RemoveItem _onRemoveItem;
 
     private ItemData _itemData;
     public Text TextObject;
 
-    public void Initialize(ItemData itemData, ItemController.EditItem editItemFunction, ItemController.RemoveItem removeItemFunction)
+    public void Initialize(ItemData itemData, EditItem editItemFunction, RemoveItem removeItemFunction)
     {
         _itemData = itemData;
         _onEditItem = editItemFunction;

@@ -126,8 +126,7 @@ public class TrackEditorController : MonoBehaviour
             instance.transform.SetParent(SectionPrefabContentPanel.transform);
             instance.transform.localScale = Vector3.one;
             var buttonComponent = instance.GetComponent<Button>();
-            var uniqName = new string(prefabName.ToCharArray());
-            buttonComponent.onClick.AddListener(() => { AddSectionPrefab(uniqName); });
+            buttonComponent.onClick.AddListener(() => { AddSectionPrefab(prefabName); });
         }
         SectionPrefabPanel.SetActive(true);
     }
@@ -184,8 +183,7 @@ public class TrackEditorController : MonoBehaviour
             instance.transform.SetParent(LoadDialogContentPanel.transform);
             instance.transform.localScale = Vector3.one;
             var buttonComponent = instance.GetComponent<Button>();
-            var uniqName = new string(name.ToCharArray());
-            buttonComponent.onClick.AddListener(() => { OnLoadTrackDialogClosed(true, uniqName); });
+            buttonComponent.onClick.AddListener(() => { OnLoadTrackDialogClosed(true, name); });
         }
     }
 

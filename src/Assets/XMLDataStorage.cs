@@ -173,8 +173,7 @@ public class XMLDataStorage
             using (FileStream stream = new FileStream(path, FileMode.Open))
             {
                 Debug.Log("Loading from " + path + "\n");
-                RoadSectionPrefab roadSectionPrefab = serializer.Deserialize(stream) as RoadSectionPrefab;
-                return roadSectionPrefab;
+                return serializer.Deserialize(stream) as RoadSectionPrefab;
             }
         }
         else

@@ -512,9 +512,7 @@ public class GameState
         {
             if (ES2.Exists(_mainSaveFile + "?tag=" + tag))
             {
-                int val = ES2.Load<int>(_mainSaveFile + "?tag=" + tag + "&encrypt=true&encryptiontype=obfuscate&password=" + _key);
-
-                return val;
+                return ES2.Load<int>(_mainSaveFile + "?tag=" + tag + "&encrypt=true&encryptiontype=obfuscate&password=" + _key);
             }
         }
         catch(Exception ex)
@@ -536,9 +534,7 @@ public class GameState
         {
             if (ES2.Exists(_mainSaveFile + "?tag=" + tag))
             {
-                bool val = ES2.Load<bool>(_mainSaveFile + "?tag=" + tag + "&encrypt=true&encryptiontype=obfuscate&password=" + _key);
-
-                return val;
+                return ES2.Load<bool>(_mainSaveFile + "?tag=" + tag + "&encrypt=true&encryptiontype=obfuscate&password=" + _key);
             }
         }
         catch (Exception ex)

@@ -39,7 +39,7 @@ public class ConfigurationOptionButton : MonoBehaviour
             LockImage.gameObject.SetActive(false);
             BackgroundImage.color = ActiveColor;
 
-            ButtonText.text = "Level " + ConfigurationLevel.ToString(); ;
+            ButtonText.text = "Level " + ConfigurationLevel.ToString();
 
             Selected = true;
         }
@@ -50,7 +50,7 @@ public class ConfigurationOptionButton : MonoBehaviour
             LockImage.gameObject.SetActive(false);
             BackgroundImage.color = UnlockedColor;
 
-            ButtonText.text = "Level " + ConfigurationLevel.ToString(); ;
+            ButtonText.text = "Level " + ConfigurationLevel.ToString();
         }
         else
         {

@@ -150,11 +150,7 @@ public class MainController : MonoBehaviour
 
     public bool SaveRaceEndTime(float endTime)
     {
-        bool isNewRecord = GameStatus.IsThisNewTrackRecord(SelectedTrackInfo.TrackID, endTime);
-        if (isNewRecord)
-            return true;
-
-        return false;
+        return GameStatus.IsThisNewTrackRecord(SelectedTrackInfo.TrackID, endTime);
     }
 
     public float GetTimeForTrack(int trackID)
