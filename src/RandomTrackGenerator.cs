@@ -36,7 +36,7 @@ public class RandomTrackGenerator
                 angle = 0;
             }
             bool last = index == PartsPerSection - 1 || i == length - 1;
-            var part = NewPart(rnd, 0);
+            var part = NewPart(rnd, (int)TrackPartTypes.Hill);
             part.F1 = rnd.Next(1, 19);
             float maxCurve = Mathf.Min(maxCurvature, 6 * part.F1);
             part.F3 = Mathf.Clamp(rnd.Next(-(int)maxCurve, (int)maxCurve + 1), -80 - yaw, 80 - yaw);
@@ -48,7 +48,7 @@ public class RandomTrackGenerator
             section.TrackParts.Add(part);
             if (last)
             {
-                section.TrackParts.Add(NewPart(rnd, i == length - 1 ? 3 : 1));
+                section.TrackParts.Add(NewPart(rnd, i == length - 1 ? (int)TrackPartTypes.Finish : (int)TrackPartTypes.CheckPointArea));
             }
         }
         return sections;

@@ -20,7 +20,7 @@ public class TrackPartData
 	public void Initialize()
 	{
 		GenerateGuidID();
-		PartStyle = 0;
+		PartStyle = (int)TrackPartTypes.Hill;
 		ResetValues();
 	}
 
@@ -28,10 +28,10 @@ public class TrackPartData
 	{
 		switch (PartStyle)
 		{
-			case 0: F1 = 1; F2 = 0; F3 = 0; F4 = 4; Steps = 1; break;
-			case 1:
-			case 2:
-			case 3: F1 = 0; F2 = 0; F3 = 0; F4 = 0; Steps = 0; break;
+			case (int)TrackPartTypes.Hill: F1 = 1; F2 = 0; F3 = 0; F4 = 4; Steps = 1; break;
+			case (int)TrackPartTypes.CheckPointArea:
+			case (int)TrackPartTypes.JumpArea:
+			case (int)TrackPartTypes.Finish: F1 = 0; F2 = 0; F3 = 0; F4 = 0; Steps = 0; break;
 			default: F1 = 0; F2 = 0; F3 = 0; F4 = 0; Steps = 0; break;
 		}
 

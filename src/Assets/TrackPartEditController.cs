@@ -28,16 +28,16 @@ public class TrackPartEditController : MonoBehaviour
         ClearLowerPanel();
         switch (_trackPartData.PartStyle)
 		{
-			case 0:
+			case (int)TrackPartTypes.Hill:
                 SpawnFloatSliderToLowerPanel("Length", 1, 18, _trackPartData.F1, F1Updated, true);
                 SpawnFloatSliderToLowerPanel("Angle", -30, 30, _trackPartData.F2, F2Updated, true);
                 SpawnFloatSliderToLowerPanel("Curve", -60, 60, _trackPartData.F3, F3Updated, true);
                 SpawnFloatSliderToLowerPanel("Width", 2, 8, _trackPartData.F4, F4Updated, true);
                 SpawnWholeSliderToLowerPanel("Steps", 1, 8, _trackPartData.Steps, StepsUpdated);
                 break;
-			case 1:
-			case 2:
-			case 3:
+			case (int)TrackPartTypes.CheckPointArea:
+			case (int)TrackPartTypes.JumpArea:
+			case (int)TrackPartTypes.Finish:
                 SpawnFloatSliderToLowerPanel("Offset X", -10, 10, _trackPartData.F1, F1Updated);
                 SpawnFloatSliderToLowerPanel("Offset Y", -10, 10, _trackPartData.F2, F2Updated);
                 SpawnFloatSliderToLowerPanel("Offset Z", -10, 10, _trackPartData.F3, F3Updated);				
@@ -103,10 +103,10 @@ public class TrackPartEditController : MonoBehaviour
 	{
 		switch (type)
 		{
-			case 0: return "Road";
-			case 1: return "Checkpoint";
-			case 2: return "Jump";
-			case 3: return "FinishArea";
+			case (int)TrackPartTypes.Hill: return "Road";
+			case (int)TrackPartTypes.CheckPointArea: return "Checkpoint";
+			case (int)TrackPartTypes.JumpArea: return "Jump";
+			case (int)TrackPartTypes.Finish: return "FinishArea";
 			default: return "Unknown";
 		}
 	}

@@ -73,7 +73,7 @@ public class TrackLoader : MonoBehaviour
 
         foreach (var trackPartData in trackSectionData.TrackParts)
         {
-            if (trackPartData.PartStyle == 0)
+            if (trackPartData.PartStyle == (int)TrackPartTypes.Hill)
             {
                 // Our main race object created as list object instead game object
                 // So we can create one hill/track from many different parts to make it more interesting during the race
@@ -94,7 +94,7 @@ public class TrackLoader : MonoBehaviour
 
                 switch (trackPartData.PartStyle)
                 {
-                    case 1:
+                    case (int)TrackPartTypes.CheckPointArea:
                         // Creating trigger for checkpoint
                         GameObject checkpointTrigger = (GameObject)Instantiate(CheckpointAreaPrefab, _position, _rotation);
                         checkpointTrigger.transform.SetParent(transform);
@@ -103,7 +103,7 @@ public class TrackLoader : MonoBehaviour
                         _position = endTransform.position;
                         _rotation = endTransform.rotation;
                         break;
-                    case 2:
+                    case (int)TrackPartTypes.JumpArea:
                         // Creating jump
                         GameObject jump = (GameObject)Instantiate(JumpPrefab, _position, _rotation);
                         jump.name = trackSectionData.SectionName;
@@ -114,7 +114,7 @@ public class TrackLoader : MonoBehaviour
                         _rotation = endTransform2.rotation;
 
                         break;
-                    case 3:
+                    case (int)TrackPartTypes.Finish:
                         // Finish line
                         GameObject finishLine = (GameObject)Instantiate(FinishAreaPrefab, _position, _rotation);
                         finishLine.name = trackSectionData.SectionName;
